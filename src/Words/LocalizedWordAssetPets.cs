@@ -1,0 +1,34 @@
+using Lean.Localization;
+using UnityEngine;
+
+namespace Words
+{
+    /// <summary>
+    /// Swaps in the Pets word list for the current language, using FallbackAsset when no
+    /// translation exists.
+    /// </summary>
+    public class LocalizedWordAssetPets : LeanLocalizedBehaviour
+    {
+        public WordsAsset FallbackAsset;
+		
+        public override void UpdateTranslation(LeanTranslation translation)
+        {
+            var menuManager = GetComponent<GameManager>();
+
+            if (translation != null)
+            {
+                var asset = translation.Object as WordsAsset;
+
+                // A translation whose object isn't a WordsAsset leaves the current list in place.
+                if (asset != null)
+                {
+                    menuManager.WordsAssetPets = asset;
+                }
+            }
+            else
+            {
+                menuManager.WordsAssetPets = FallbackAsset;
+            }
+        }
+    }
+}
