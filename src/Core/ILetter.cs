@@ -1,0 +1,5 @@
+namespace Core {
+
+    public interface ILetter {
+    }
+}

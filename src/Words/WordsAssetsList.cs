@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Words
+{
+    public class WordsAssetsList : ScriptableObject
+    {
+    }
+}
