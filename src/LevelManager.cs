@@ -36,6 +36,8 @@ public class LevelManager : MonoBehaviour
     {
         // Survives scene loads so player data and lock state carry between levels.
         DontDestroyOnLoad(this);
+        // A reloaded scene brings its own LevelManager, which its buttons call: it becomes Instance.
+        instance = this;
         PlayerData = new PlayerData();
         LevelLocker = new LevelLocker(PlayerData);
         // Keeps the diamond label in sync; the call below sets its starting value.
