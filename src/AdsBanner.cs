@@ -30,6 +30,10 @@ public class AdsBanner : MonoBehaviour
 
     private void HideBanner()
     {
+        // No banner was made when ads were already removed at start.
+        if (bannerAd == null) {
+            return;
+        }
         bannerAd.Hide();
         // Hide, then Destroy releases the native banner; showing again needs a new BannerView.
         bannerAd.Destroy();

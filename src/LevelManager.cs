@@ -36,7 +36,11 @@ public class LevelManager : MonoBehaviour
     {
         // Survives scene loads so player data and lock state carry between levels.
         DontDestroyOnLoad(this);
-        // A reloaded scene brings its own LevelManager, which its buttons call: it becomes Instance.
+        // A reloaded scene brings its own LevelManager, which its buttons call: it replaces the one
+        // kept from before and becomes Instance.
+        if (instance != null) {
+            Destroy(instance.gameObject);
+        }
         instance = this;
         PlayerData = new PlayerData();
         LevelLocker = new LevelLocker(PlayerData);

@@ -25,6 +25,12 @@ public class VideoAdManager : MonoBehaviour {
 	}
 
 	void Awake() {
+		// One manager across scene loads: a reloaded scene's copy removes itself, so the loss count
+		// and the listeners stay with the first.
+		if (Instance) {
+			DestroyImmediate(gameObject);
+			return;
+		}
 		Instance = this;
 		DontDestroyOnLoad(this);
 

@@ -163,6 +163,8 @@ public class JobTests : GameTest
         var game = Game;
         Do("wait 31", "click Restart");
         Assert.True(game == null);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<LevelManager>());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<VideoAdManager>());
         Assert.DoesNotContain("Points", Screen);
         Do("click Level1");
         Assert.Contains(CurrentWord, WordList("English", "Random"));
@@ -220,6 +222,7 @@ public class JobTests : GameTest
     [Fact]
     public void Job15_RemovedAdsStayRemoved()
     {
+        Do("click Level1", "wait 32", "click Restart");
         VideoAdManager.Instance.RemoveAds();
         Assert.Contains("banner hidden", Output.ToString());
         Assert.Equal(150, Find<MainMenuMover>().MenuPanel.offsetMin.y);
@@ -229,12 +232,13 @@ public class JobTests : GameTest
         var noAds = Find<Button>("NoAdsButton");
         Assert.False(noAds.interactable);
         Assert.Equal("NoAdsUnlocked", noAds.GetComponent<Image>().sprite.name);
-        Assert.Equal(0, VideoAdManager.Instance.CurrentGame);
+        Assert.Equal(1, VideoAdManager.Instance.CurrentGame);
 
         Output.GetStringBuilder().Clear();
         RestartProgram();
         Assert.DoesNotContain("banner", Output.ToString());
         Assert.Equal(150, Find<MainMenuMover>().MenuPanel.offsetMin.y);
+        VideoAdManager.Instance.RemoveAds();
     }
 
     [Fact]

@@ -17,6 +17,11 @@ namespace Words {
 			}
 		}
 
+		// The manager outlives this scene: a destroyed button must not stay among its listeners.
+		void OnDestroy() {
+			VideoAdManager.Instance.OnAdsRemoved -= MoveToNewPosition;
+		}
+
 		protected virtual void MoveToNewPosition(object sender, EventArgs e) {
 			RectTransform.anchoredPosition = new Vector2(X, Y);
 		}

@@ -16,6 +16,11 @@ namespace Words {
 			VideoAdManager.Instance.OnAdsRemoved += DeactivateNoAdsButton;
 		}
 
+		// The manager outlives this scene: a destroyed canvas must not stay among its listeners.
+		void OnDestroy() {
+			VideoAdManager.Instance.OnAdsRemoved -= DeactivateNoAdsButton;
+		}
+
 		public void SetResults(int score, int total, bool disableText = false) {
 			PointsText.text = score.ToString();
 			TotalWordsText.text = total.ToString();

@@ -54,6 +54,11 @@ namespace Words
         public GameObject TimeHintStore;
         public GameObject LetterHintStore;
 
+        /// <summary>
+        /// Set once StartGame has read the stored hint counts; until then there is nothing to save.
+        /// </summary>
+        private bool hintsLoaded;
+
         private bool shouldGiveTime;
         private bool shouldGiveLetter;
 
@@ -120,6 +125,7 @@ namespace Words
             }
             
             LetterHintsText.text = LetterHintsCount.ToString();
+            hintsLoaded = true;
 
             HintStoreManager.GameManager = this;
 
@@ -135,9 +141,9 @@ namespace Words
 
         private List<string> GetWordsList()
         {
-            // Splits on the platform newline; empty lines are dropped so they never become
-            // zero-length words.
-            return WordsAsset.Words.Split(new[] {Environment.NewLine}, StringSplitOptions.RemoveEmptyEntries)
+            // Splits on any line ending (\n, \r\n or \r); empty lines are dropped so they never
+            // become zero-length words.
+            return WordsAsset.Words.Split(new[] {'\r', '\n'}, StringSplitOptions.RemoveEmptyEntries)
                 .ToList();
         }
 
@@ -620,19 +626,34 @@ namespace Words
         void OnApplicationQuit()
         {
             // Counts are saved on quit, pause and disable so mid-session changes survive the app
-            // closing.
+            // closing; before StartGame has loaded them the stored ones are left as they are.
+            if (!hintsLoaded)
+            {
+                return;
+            }
+
             PlayerPrefs.SetInt("TimerHintsCount", TimerHintsCount);
             PlayerPrefs.SetInt("LetterHintsCount", LetterHintsCount);
         }
 
         void OnApplicationPause(bool pauseStatus)
         {
+            if (!hintsLoaded)
+            {
+                return;
+            }
+
             PlayerPrefs.SetInt("TimerHintsCount", TimerHintsCount);
             PlayerPrefs.SetInt("LetterHintsCount", LetterHintsCount);
         }
 
         private void OnDisable()
         {
+            if (!hintsLoaded)
+            {
+                return;
+            }
+
             PlayerPrefs.SetInt("TimerHintsCount", TimerHintsCount);
             PlayerPrefs.SetInt("LetterHintsCount", LetterHintsCount);
         }
