@@ -81,7 +81,7 @@ namespace Words
         private bool isGameActive;
         private float minDelay = .5f;
         /// <summary>
-        /// Set by the letter hint but never read in the shown code.
+        /// Set by the letter hint but never read.
         /// </summary>
         private float lastTimeClicked;
 
@@ -136,7 +136,7 @@ namespace Words
         {
             // Trims each line so stray spaces or a trailing carriage return don't become letters
             // on the board.
-            return wordsList.Select(str => str.Trim()).ToList().Randomize().ToList();
+            return wordsList.Select(str => str.Trim()).Randomize().ToList();
         }
 
         private List<string> GetWordsList()
@@ -150,10 +150,10 @@ namespace Words
         private void SetWordsAsset()
         {
             var levelIndex = GetLevelIndex();
-            WordsAsset = GetWordsList(levelIndex);
+            WordsAsset = GetWordsAsset(levelIndex);
         }
 
-        private WordsAsset GetWordsList(int index)
+        private WordsAsset GetWordsAsset(int index)
         {
             switch ((LevelIndex)index)
             {
@@ -337,9 +337,7 @@ namespace Words
         {
             var counter = 0;
             var newRect = Rect.zero;
-            newRect.size = new Vector2(game.LetterSize.x, game.LetterSize.y);
-
-            var tempRect = new Rect();
+            newRect.size = game.LetterSize;
 
             while (true)
             {
