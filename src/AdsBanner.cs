@@ -4,7 +4,6 @@ using System;
 
 public class AdsBanner : MonoBehaviour
 {
-    RewardBasedVideoAd rewardBasedVideo;
     VideoAdManager videoAdManager;
 
     BannerView bannerAd;
@@ -41,7 +40,7 @@ public class AdsBanner : MonoBehaviour
 
     private void ShowBannerAd()
     {
-        string appId = "YOUR_BANNER_AD_UNIT_ID";
+        string adUnitId = "YOUR_BANNER_AD_UNIT_ID";
 
         AdRequest request = new AdRequest.Builder()
                 .AddTestDevice(AdRequest.TestDeviceSimulator)   // Simulator.
@@ -49,7 +48,7 @@ public class AdsBanner : MonoBehaviour
                 .Build();
 
         // SmartBanner spans the screen width, anchored to the bottom edge.
-        bannerAd = new BannerView(appId, AdSize.SmartBanner, AdPosition.Bottom);
+        bannerAd = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
         bannerAd.LoadAd(request);
     }
 }

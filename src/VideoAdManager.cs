@@ -48,7 +48,7 @@ public class VideoAdManager : MonoBehaviour {
 		}
 	}
 
-	public void ShowIntestitialOnLose() {
+	public void ShowInterstitialOnLose() {
 		if(isNoAds) {
 			return;
 		}

@@ -210,7 +210,7 @@ namespace Words
 
         private void ActualGameOver()
         {
-            VideoAdManager.Instance.ShowIntestitialOnLose();
+            VideoAdManager.Instance.ShowInterstitialOnLose();
 
             Utilities.Instance.PlayGameOverSound();
             GameOverCanvas.SetResults(game.CurrentWordIndex, game.WordsList.Count);
