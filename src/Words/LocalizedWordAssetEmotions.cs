@@ -13,7 +13,7 @@ namespace Words
 		
         public override void UpdateTranslation(LeanTranslation translation)
         {
-            var menuManager = GetComponent<GameManager>();
+            var gameManager = GetComponent<GameManager>();
 
             if (translation != null)
             {
@@ -22,12 +22,12 @@ namespace Words
                 // A translation whose object isn't a WordsAsset leaves the current list in place.
                 if (asset != null)
                 {
-                    menuManager.WordsAssetEmotions = asset;
+                    gameManager.WordsAssetEmotions = asset;
                 }
             }
             else
             {
-                menuManager.WordsAssetEmotions = FallbackAsset;
+                gameManager.WordsAssetEmotions = FallbackAsset;
             }
         }
     }

@@ -13,8 +13,6 @@ namespace Words
 		
         public override void UpdateTranslation(LeanTranslation translation)
         {
-            var manager = GetComponent<GameManager>();
-
             if (translation != null)
             {
                 var asset = translation.Object as WordsAssetsList;
