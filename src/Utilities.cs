@@ -40,9 +40,9 @@ public class Utilities : MonoBehaviour {
 		// Only the current singleton hands Instance on, so destroying a duplicate leaves Instance
 		// alone.
 		if (Instance == this) {
-			Utilities d = (Utilities)FindObjectOfType(typeof(Utilities));
-			if (d != null) {
-				Instance = d;
+			Utilities other = FindObjectOfType<Utilities>();
+			if (other != null) {
+				Instance = other;
 			} else {
 				Instance = null;
 			}
