@@ -59,11 +59,11 @@ namespace Words
         public void ClickLetter(Vector2 position)
         {
             var tweenParty = new TweenParty(1);
-            var tween1 = rectTransform.ZKlocalScaleTo(GameManager.GameSettings.SmallSize, .3f);
-            var tween2 = rectTransform.ZKanchoredPositionTo(position, .3f);
+            var scaleTween = rectTransform.ZKlocalScaleTo(GameManager.GameSettings.SmallSize, .3f);
+            var moveTween = rectTransform.ZKanchoredPositionTo(position, .3f);
 
-            tweenParty.addTween(tween1);
-            tweenParty.addTween(tween2);
+            tweenParty.addTween(scaleTween);
+            tweenParty.addTween(moveTween);
 
             tweenParty.setEaseType(EaseType.SineInOut).start();
 
@@ -74,11 +74,11 @@ namespace Words
         public void ReturnLetterBack()
         {
             var tweenParty = new TweenParty(1);
-            var tween1 = rectTransform.ZKlocalScaleTo(Vector3.one, .3f);
-            var tween2 = rectTransform.ZKanchoredPositionTo(new Vector2(Letter.X, Letter.Y), .3f);
+            var scaleTween = rectTransform.ZKlocalScaleTo(Vector3.one, .3f);
+            var moveTween = rectTransform.ZKanchoredPositionTo(new Vector2(Letter.X, Letter.Y), .3f);
 
-            tweenParty.addTween(tween1);
-            tweenParty.addTween(tween2);
+            tweenParty.addTween(scaleTween);
+            tweenParty.addTween(moveTween);
 
             tweenParty.setEaseType(EaseType.SineInOut).start();
 
